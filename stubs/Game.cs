@@ -174,7 +174,7 @@ public class SlotMachineScript
 
 public class StoreCapsuleScript
 {
-    public static List<StoreCapsuleScript> list = new List<StoreCapsuleScript>();
+    public static List<StoreCapsuleScript> list = new List<StoreCapsuleScript> { new StoreCapsuleScript(), new StoreCapsuleScript(), new StoreCapsuleScript() };
     public static BigInteger restockCost = 5;
     public static int restocksDone;
 
