@@ -1,10 +1,9 @@
-// Does the host's part for the tests, as the example does: BepInEx's plug-in table and manager
-// object with the plug-in on it, the game's objects, and Unity's frames. The plug-in patches once
-// per process, so every test shares this one start and the tests run one at a time.
+// Does the host's part for the tests through the example's own start: BepInEx's plug-in table and
+// manager object with the plug-in on it, the game's objects, and Unity's frames. The plug-in
+// patches once per process, so every test shares this one start and the tests run one at a time.
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using BepInEx;
 using BepInEx.Bootstrap;
 using BepInEx.Configuration;
@@ -12,7 +11,6 @@ using CloverPitAllInOne.Config;
 using CloverPitAllInOne.Features;
 using CloverPitAllInOne.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,16 +28,10 @@ namespace CloverPitAllInOne.Tests
         public HostFixture()
         {
             Paths.ConfigPath = ConfigDir;
-            AddPlugin(Plugin.PluginGuid, Plugin.PluginName);
             // Two other plug-ins: one matches the auto-pick table by GUID, one the camera table by name.
             AddPlugin("com.example.autobuy", "Shop Helper");
             AddPlugin("com.example.view", "Wide FOV");
-            EventSystem.current = new GameObject("EventSystem").AddComponent<EventSystem>();
-            var game = new GameObject("Game");
-            game.AddComponent<ConsolePrompt>();
-            game.AddComponent<SeedMenuScript>();
-            new GameObject("BepInEx_Manager").AddComponent<Plugin>();
-            UnityHost.RunFrame();
+            Program.StartHost();
         }
 
         public static void AddPlugin(string guid, string name) =>
