@@ -109,8 +109,8 @@ namespace UnityEngine
         internal static int PressOccurrence = 1, PressSeen;
         internal static float SliderValue;
         internal static Vector2 WindowOrigin;
-        private static Rect _window;
-        private static int _draggingWindow = -1;
+        private static int _draggingWindow = -1, _drawingWindow;
+        private static Vector2 _dragMoved;
 
         internal static bool IsRepaint => Event.current != null && Event.current.type == EventType.Repaint;
         internal static void Record(string line) { if (IsRepaint) Drawn.Add(line); }
@@ -143,21 +143,33 @@ namespace UnityEngine
 
         public delegate void WindowFunction(int id);
 
+        /// <summary>A window that a component's OnGUI asked for, with the matrix of that moment.</summary>
+        internal sealed class RecordedWindow { internal int Id; internal Rect Rect; internal WindowFunction Func; internal Matrix4x4 Matrix; }
+        /// <summary>The list that GUI.Window adds to: that of the component whose OnGUI runs.</summary>
+        internal static List<RecordedWindow> Recording = new List<RecordedWindow>();
+
+        /// <summary>Records the window; UnityHost calls its function around the component's OnGUI.</summary>
         public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style)
         {
-            Record(string.Format(CultureInfo.InvariantCulture, "[Window {0:0.#},{1:0.#},{2:0.#},{3:0.#}]", clientRect.x, clientRect.y, clientRect.width, clientRect.height));
-            _window = clientRect; WindowOrigin = clientRect.position;
-            try { func(id); } finally { WindowOrigin = Vector2.zero; }
+            if (id == _draggingWindow) { clientRect.x += _dragMoved.x; clientRect.y += _dragMoved.y; _dragMoved = Vector2.zero; }
             if (Event.current != null && Event.current.type == EventType.MouseUp) _draggingWindow = -1;
-            return _window;
+            Recording.Add(new RecordedWindow { Id = id, Rect = clientRect, Func = func, Matrix = matrix });
+            return clientRect;
+        }
+
+        internal static void CallWindow(RecordedWindow window)
+        {
+            matrix = window.Matrix; WindowOrigin = window.Rect.position; _drawingWindow = window.Id;
+            Record(string.Format(CultureInfo.InvariantCulture, "[Window {0:0.#},{1:0.#},{2:0.#},{3:0.#}]", window.Rect.x, window.Rect.y, window.Rect.width, window.Rect.height));
+            try { window.Func(window.Id); } finally { WindowOrigin = Vector2.zero; }
         }
 
         public static void DragWindow(Rect position)
         {
             var ev = Event.current;
             if (ev == null) return;
-            if (ev.type == EventType.MouseDown && position.Contains(ev.mousePosition)) { _draggingWindow = 1; ev.Use(); }
-            else if (ev.type == EventType.MouseDrag && _draggingWindow == 1) { var d = ev.delta; _window.x += d.x; _window.y += d.y; ev.Use(); }
+            if (ev.type == EventType.MouseDown && position.Contains(ev.mousePosition)) { _draggingWindow = _drawingWindow; ev.Use(); }
+            else if (ev.type == EventType.MouseDrag && _draggingWindow == _drawingWindow) { _dragMoved += ev.delta; ev.Use(); }
         }
     }
 

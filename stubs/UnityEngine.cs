@@ -62,7 +62,7 @@ namespace UnityEngine
         }
     }
 
-    public class MonoBehaviour : Behaviour { internal bool Started; }
+    public class MonoBehaviour : Behaviour { internal bool Started; internal List<GUI.RecordedWindow> Windows = new List<GUI.RecordedWindow>(); }
 
     public class AudioSource : Behaviour { public float pitch = 1f; }
 
@@ -258,11 +258,17 @@ namespace UnityEngine
             {
                 if (ev.type == EventType.Repaint) GUI.Drawn.Clear();
                 GUI.PressSeen = 0;
+                // An input event reaches the windows a component recorded in its last pass before
+                // its OnGUI; the layout and repaint passes draw the windows after it.
+                bool input = ev.type != EventType.Layout && ev.type != EventType.Repaint;
                 foreach (var b in behaviours)
                 {
                     if (!b.enabled || b.IsDestroyed) continue;
-                    Event.current = ev; GUI.tooltip = ""; GUI.matrix = Matrix4x4.identity; GUI.color = Color.white; GUI.enabled = true;
+                    Event.current = ev; GUI.tooltip = ""; GUI.color = Color.white; GUI.enabled = true;
+                    if (input) foreach (var w in b.Windows) GUI.CallWindow(w);
+                    GUI.matrix = Matrix4x4.identity; GUI.Recording = b.Windows = new List<GUI.RecordedWindow>();
                     Call(b, "OnGUI");
+                    if (!input) foreach (var w in b.Windows) GUI.CallWindow(w);
                 }
                 if (ev.type == EventType.MouseUp && ev.rawMouse.x < 0) { GUI.PressText = null; GUI.SliderLabel = null; }
             }

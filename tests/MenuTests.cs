@@ -60,6 +60,10 @@ namespace CloverPitAllInOne.Tests
             Screen.width = 1920; Screen.height = 1080;
             Press("Reset Window");
             Assert.Equal((590f, 210f, 740f, 660f), (ModConfig.WindowX.Value, ModConfig.WindowY.Value, ModConfig.WindowWidth.Value, ModConfig.WindowHeight.Value));
+            Assert.Equal(new Rect(590, 210, 740, 660), Window());
+            Mouse(EventType.MouseUp, 0, 0);
+            Assert.Equal(new Rect(590, 210, 740, 660), Window());
+            Assert.Equal((590f, 210f), (ModConfig.WindowX.Value, ModConfig.WindowY.Value));
         }
 
         [Fact]
