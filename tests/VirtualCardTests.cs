@@ -41,8 +41,11 @@ namespace CloverPitAllInOne.Tests
         {
             SetCardActive(VirtualCardId.ChaosCall, true);
             SetCardActive(VirtualCardId.DevilsRoulette, true);
-            Assert.Contains("ActiveCards = DevilsRoulette,ChaosCall", File.ReadAllText(HostFixture.ConfigFilePath));
+            string text = File.ReadAllText(HostFixture.ConfigFilePath);
+            Assert.Contains("ActiveCards = DevilsRoulette,ChaosCall", text);
 
+            // A number added by hand names no card and counts as none.
+            File.WriteAllText(HostFixture.ConfigFilePath, text.Replace("ActiveCards = DevilsRoulette,ChaosCall", "ActiveCards = DevilsRoulette,ChaosCall,7"));
             ModConfig.Init(new ConfigFile(HostFixture.ConfigFilePath));
             Assert.True(IsDevilsRouletteActive && IsChaosCallActive);
             Assert.Equal(2, ActiveCardCount);

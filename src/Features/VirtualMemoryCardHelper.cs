@@ -75,7 +75,7 @@ namespace CloverPitAllInOne.Features
             string stored = ModConfig.ActiveVirtualCards != null ? ModConfig.ActiveVirtualCards.Value : "";
             foreach (string part in (stored ?? "").Split(','))
             {
-                if (Enum.TryParse(part.Trim(), out VirtualCardId id)) set.Add(id);
+                if (Enum.TryParse(part.Trim(), out VirtualCardId id) && Enum.IsDefined(id)) set.Add(id);
             }
             return set;
         }
