@@ -194,7 +194,7 @@ namespace CloverPitAllInOne.Features
                     string guid = kv.Key ?? "";
 
                     // Skip ourselves.
-                    if (string.Equals(guid, "com.cloverpit.hardcore", StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(guid, Plugin.PluginGuid, StringComparison.OrdinalIgnoreCase))
                     {
                         continue;
                     }

@@ -197,7 +197,7 @@ namespace CloverPitAllInOne.Features
             // Time since the banner started; a start time in the future or more than 3.2 seconds
             // ago draws nothing, even while HasActiveTelop is true.
             float elapsed = Time.unscaledTime - VirtualMemoryCardHelper.TelopStartTime;
-            float duration = 3.2f;
+            float duration = VirtualMemoryCardHelper.TelopDuration;
             if (elapsed < 0f || elapsed >= duration)
                 return;
 

@@ -58,7 +58,7 @@ namespace CloverPitAllInOne.Features
         /// <summary>Ceiling for the coin values the patches write back, just below long.MaxValue.</summary>
         public static readonly BigInteger SafeMaxCoins = 9_000_000_000_000_000_000L;
 
-        private const float TelopDuration = 3.2f;
+        public const float TelopDuration = 3.2f;
 
         /// <summary>The first shop reroll of each round is free; round end arms it again.</summary>
         public static bool HyperinflationFreeRerollAvailable { get; set; } = true;

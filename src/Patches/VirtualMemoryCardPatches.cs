@@ -269,8 +269,8 @@ namespace CloverPitAllInOne.Patches
                     // Example: price 10 at index 0 gives 10 + 5 = 15, at index 2 gives 10 + 15 =
                     // 25, and at index 20 gives 10 + 105 = 115.
                     BigInteger adjusted = __result + (__result * (debtIndex + 1) + 1) / 2;
-                    // The price is capped just below long.MaxValue.
-                    if (adjusted > 9_000_000_000_000_000_000L) { adjusted = 9_000_000_000_000_000_000L; }
+                    // The price is capped at SafeMaxCoins, just below long.MaxValue.
+                    if (adjusted > VirtualMemoryCardHelper.SafeMaxCoins) { adjusted = VirtualMemoryCardHelper.SafeMaxCoins; }
                     __result = adjusted;
                 }
                 catch (Exception ex)

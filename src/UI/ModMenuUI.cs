@@ -496,13 +496,13 @@ namespace CloverPitAllInOne.UI
                 // The same window id is used in both modes. The full-screen rect is recomputed
                 // each event and never stored, so the windowed _windowRect is kept for when the
                 // mode is switched back.
-                GUI.Window(472912, fullRect, DrawWindowContents, GUIContent.none, _windowStyle);
+                GUI.Window(Plugin.UiWindowId, fullRect, DrawWindowContents, GUIContent.none, _windowStyle);
             }
             else
             {
                 // GUI.Window returns the rect as moved by GUI.DragWindow inside
                 // DrawWindowContents, and that becomes the new position.
-                _windowRect = GUI.Window(472912, _windowRect, DrawWindowContents, GUIContent.none, _windowStyle);
+                _windowRect = GUI.Window(Plugin.UiWindowId, _windowRect, DrawWindowContents, GUIContent.none, _windowStyle);
             }
 
             if (!fullScreen && Event.current != null && Event.current.type == EventType.MouseUp)
@@ -673,8 +673,8 @@ namespace CloverPitAllInOne.UI
         {
             GUILayout.BeginHorizontal(GUILayout.Height(36f));
             GUILayout.BeginVertical();
-            GUILayout.Label("CloverPit Hardcore v2.0.0", _titleStyle);
-            GUILayout.Label(Localization.F("win.edition_badge", "Hardcore") + "  —  " + Localization.T("win.subtitle"), _subtitleStyle);
+            GUILayout.Label($"{Plugin.PluginName} v{Plugin.PluginVersion}", _titleStyle);
+            GUILayout.Label(Localization.F("win.edition_badge", Plugin.PackageEdition) + "  —  " + Localization.T("win.subtitle"), _subtitleStyle);
             GUILayout.EndVertical();
             GUILayout.FlexibleSpace();
             // Flips full-screen mode. Switching back to windowed clamps the stored rect at once,
@@ -790,7 +790,7 @@ namespace CloverPitAllInOne.UI
             // settings.
             DrawCategoryCard(Localization.T("home.overview.card"), () =>
             {
-                GUILayout.Label(Localization.F("home.overview.pkg", "CloverPit Hardcore", "2.0.0", "com.cloverpit.hardcore"), _labelStyle);
+                GUILayout.Label(Localization.F("home.overview.pkg", Plugin.PluginName, Plugin.PluginVersion, Plugin.PluginGuid), _labelStyle);
                 GUILayout.Label(Localization.T("home.overview.safe"), _mutedLabelStyle);
                 string modeLabel = Localization.T(IsFullScreenMode ? "win.mode_full" : "win.mode_compact");
                 GUILayout.Label(Localization.F("home.overview.mode", modeLabel), _mutedLabelStyle);
@@ -1072,7 +1072,7 @@ namespace CloverPitAllInOne.UI
 
             GUILayout.Label(blockText + retryText, _mutedLabelStyle);
             GUILayout.FlexibleSpace();
-            GUILayout.Label($"com.cloverpit.hardcore.cfg   ", _mutedLabelStyle);
+            GUILayout.Label($"{Plugin.PluginGuid}.cfg   ", _mutedLabelStyle);
             GUILayout.EndHorizontal();
         }
 
