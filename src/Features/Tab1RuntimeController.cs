@@ -203,16 +203,16 @@ namespace CloverPitAllInOne.Features
 
             // The fade rises from 0 to 1 over the first 0.25 s, holds, then falls over the last
             // 0.65 s. For example, 0.1 s gives 0.4 and 2.9 s gives 0.3 / 0.65 ≈ 0.46.
-            float fadeIn = 1f;
+            float fade = 1f;
             if (elapsed < 0.25f)
-                fadeIn = elapsed / 0.25f;
+                fade = elapsed / 0.25f;
             else if (elapsed > duration - 0.65f)
-                fadeIn = (duration - elapsed) / 0.65f;
+                fade = (duration - elapsed) / 0.65f;
 
             // Atmosphere intensity 0 still leaves 45 % of the alpha, and intensity 1 leaves all of
             // it; Mathf.Lerp clamps the factor to 0..1.
             float intensityAmp = Mathf.Lerp(0.45f, 1f, VirtualMemoryCardHelper.AtmosphereIntensity);
-            float alpha = Mathf.Clamp01(fadeIn * intensityAmp);
+            float alpha = Mathf.Clamp01(fade * intensityAmp);
 
             // Width is capped at 640 units with at least 30 units of margin on each side: a
             // 600-unit screen gives a 540-unit panel at x = 30.
@@ -261,8 +261,8 @@ namespace CloverPitAllInOne.Features
         /// </summary>
         private void DrawVirtualCardBadge(float scaledW, float scaledH, bool showHud, bool showQuickBar)
         {
-            string activeCard = Localization.F("vc.badge_prefix", VirtualMemoryCardHelper.GetActiveCardsBadgeText());
-            GUIContent badge = new GUIContent(activeCard);
+            string badgeText = Localization.F("vc.badge_prefix", VirtualMemoryCardHelper.GetActiveCardsBadgeText());
+            GUIContent badge = new GUIContent(badgeText);
             float badgeWidth = Mathf.Clamp(_hudWarnStyle.CalcSize(badge).x + 26f, 156f, Mathf.Min(480f, scaledW - 24f));
             float badgeHeight = 26f;
             float x = 12f;
@@ -284,7 +284,7 @@ namespace CloverPitAllInOne.Features
             // The label colour is the theme colour moved 45 % toward white, multiplied with the
             // warm text colour of _hudWarnStyle.
             GUI.color = Color.Lerp(tcol, Color.white, 0.45f);
-            GUI.Label(new Rect(x + 10f, y + 4f, badgeWidth - 16f, badgeHeight - 6f), activeCard, _hudWarnStyle);
+            GUI.Label(new Rect(x + 10f, y + 4f, badgeWidth - 16f, badgeHeight - 6f), badgeText, _hudWarnStyle);
             GUI.color = prevColor;
         }
 

@@ -121,16 +121,16 @@ namespace CloverPitAllInOne.Patches
                 {
                     if (!VirtualMemoryCardHelper.IsDevilsRouletteActive) { return; }
 
-                    BigInteger lobbyCoins = GameplayData.CoinsGet();
-                    if (lobbyCoins <= 0) { return; }
+                    BigInteger coins = GameplayData.CoinsGet();
+                    if (coins <= 0) { return; }
 
                     // Integer division: 10 coins give a penalty of 2, and 3 coins give 0, which
                     // the next line raises to 1.
-                    BigInteger penalty = lobbyCoins / 4;
+                    BigInteger penalty = coins / 4;
                     if (penalty < 1) { penalty = 1; }
                     // The upper clamp means a balance of 1 loses exactly 1 and never drops below
                     // zero.
-                    if (penalty > lobbyCoins) { penalty = lobbyCoins; }
+                    if (penalty > coins) { penalty = coins; }
 
                     GameplayData.CoinsAdd(-penalty, false);
 

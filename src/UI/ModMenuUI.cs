@@ -1062,15 +1062,15 @@ namespace CloverPitAllInOne.UI
             // The footer reads IsBlockingGameInput, so a missing config entry is shown as
             // blocking.
             string blockText = Localization.T(IsBlockingGameInput ? "footer.block_on" : "footer.block_off");
-            string retryText = "";
+            string cardCountText = "";
 
             if (VirtualMemoryCardHelper.AnyCardActive)
             {
                 // The active card count is appended only while any card is active.
-                retryText += $"  |  Hardcore: {VirtualMemoryCardHelper.ActiveCardCount} ON";
+                cardCountText += $"  |  Hardcore: {VirtualMemoryCardHelper.ActiveCardCount} ON";
             }
 
-            GUILayout.Label(blockText + retryText, _mutedLabelStyle);
+            GUILayout.Label(blockText + cardCountText, _mutedLabelStyle);
             GUILayout.FlexibleSpace();
             GUILayout.Label($"{Plugin.PluginGuid}.cfg   ", _mutedLabelStyle);
             GUILayout.EndHorizontal();
