@@ -185,8 +185,6 @@ namespace CloverPitAllInOne.Features
                 var plugins = Chainloader.PluginInfos;
                 if (plugins == null) { return; }
 
-                string autoPickModName;
-
                 foreach (KeyValuePair<string, PluginInfo> kv in plugins)
                 {
                     // A null key becomes an empty string so the string building below cannot throw
@@ -224,7 +222,7 @@ namespace CloverPitAllInOne.Features
 
                 // An auto-pick conflict disables our Auto-Charm Picker.
                 if (TryGetConflictingMods(ConflictCategory.AutoPickAndShop,
-                                          out autoPickModName))
+                                          out string autoPickModName))
                 {
                     // The flag and name are copied from the auto-pick bucket, so the name lists
                     // every matched plugin, joined with commas.

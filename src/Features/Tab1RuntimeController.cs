@@ -103,13 +103,10 @@ namespace CloverPitAllInOne.Features
             bool showSpeedUpOverlay = false;
             bool showSpeedTitleBadge = false;
             bool showSaveLoadQuickBar = false;
-            bool showVirtualCardBadge = false;
-            bool showVirtualCardAtmosphere = false;
-            bool showVirtualCardTelop = false;
             // A null config entry counts as turned off, so the badge stays hidden.
-            showVirtualCardBadge = ModConfig.ShowVirtualCardBadge != null && ModConfig.ShowVirtualCardBadge.Value && VirtualMemoryCardHelper.AnyCardActive;
-            showVirtualCardAtmosphere = VirtualMemoryCardHelper.IsAtmosphereActive;
-            showVirtualCardTelop = VirtualMemoryCardHelper.HasActiveTelop;
+            bool showVirtualCardBadge = ModConfig.ShowVirtualCardBadge != null && ModConfig.ShowVirtualCardBadge.Value && VirtualMemoryCardHelper.AnyCardActive;
+            bool showVirtualCardAtmosphere = VirtualMemoryCardHelper.IsAtmosphereActive;
+            bool showVirtualCardTelop = VirtualMemoryCardHelper.HasActiveTelop;
             // The strict comparison hides the toast at the exact expiry time.
             bool hasToast = !string.IsNullOrEmpty(_toastMessage) && Time.unscaledTime < _toastExpireTime;
 

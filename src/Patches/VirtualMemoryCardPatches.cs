@@ -165,8 +165,7 @@ namespace CloverPitAllInOne.Patches
                     // clamped to a number.
                     if (float.IsNaN(__result) || float.IsInfinity(__result) || __result <= 0f) { return; }
 
-                    float cap = 100f;
-                    __result = Mathf.Clamp(__result * 1.5f, 0f, cap);
+                    __result = Mathf.Clamp(__result * 1.5f, 0f, 100f);
                 }
                 catch (Exception ex)
                 {
