@@ -282,9 +282,3 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : Behaviour { public static EventSystem current; }
 }
-
-namespace UnityEngine.UI
-{
-    /// <summary>Present so that the plug-in's using of this namespace resolves.</summary>
-    public class Graphic : Behaviour { }
-}

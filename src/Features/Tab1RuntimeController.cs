@@ -7,11 +7,7 @@
  * three GUI settings afterwards. The vignette is drawn before scaling so it covers the screen in
  * raw pixels, while the badge, banner and toast use scaled coordinates.
  */
-using BepInEx;
-using BepInEx.Configuration;
 using UnityEngine;
-using UnityEngine.UI;
-using CloverPitAllInOne;
 using CloverPitAllInOne.Config;
 using CloverPitAllInOne.UI;
 

@@ -9,7 +9,6 @@
  */
 using System;
 using HarmonyLib;
-using UnityEngine;
 
 namespace CloverPitAllInOne.Patches
 {

@@ -12,7 +12,6 @@ using System.Collections;
 using System.Reflection;
 using System.Threading.Tasks;
 using HarmonyLib;
-using UnityEngine;
 
 namespace CloverPitAllInOne.Patches
 {
